@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Places a prefab chosen from an editor panel and commits it once both placement flags are set.
+/// </summary>
+public class TrainHandler : MonoBehaviour
+{
+    public static TrainHandler Instance;
+
+    bool isCubePlaced, isPosition2Placed;
+    private GameObject _prefabCube;
+    private GameObject _prefabCubeSave;
+    private SwitchDebug _ref;
+    private bool _needToEnable;
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    void Update()
+    {
+    }
+
+    public void SetPressed(SwitchDebug obj, GameObject prefabCube)
+    {
+        _ref = obj;
+        _needToEnable = true;
+
+
+        // The copy's colliders stay off while it is being placed and are switched back on only
+        // when it is committed.
+        _prefabCube = Instantiate(prefabCube);
+        _prefabCubeSave = _prefabCube;
+        foreach(var col in _prefabCube.GetComponentsInChildren<BoxCollider>())
+        {
+            col.enabled = false;
+        }
+
+        var sph = _prefabCube.GetComponentInChildren<SphereCollider>();
+        if (sph != null)
+        {
+            sph.enabled = false;
+        }
+
+        isCubePlaced = false;
+        isPosition2Placed = false;
+    }
+
+    private void OnGUI()
+    {
+        // Checking only on Repaint commits once per frame instead of once per GUI event.
+        if (Event.current.type == EventType.Repaint)
+        {
+            if (_needToEnable)
+            {
+                if (isPosition2Placed && isCubePlaced)
+                {
+                    // Toggles the panel that started placement, then turns the colliders back on.
+                    _ref.SwitchBool();
+                    _needToEnable = false;
+                    foreach (var col in _prefabCube.GetComponentsInChildren<BoxCollider>())
+                    {
+                        col.enabled = true;
+                    }
+
+                    var sph = _prefabCube.GetComponentInChildren<SphereCollider>();
+                    if (sph != null)
+                    {
+                        sph.enabled = true;
+                    }
+
+
+                    // Saved before the undo step is recorded; undoing it removes the object from
+                    // SaveHandler again.
+                    SaveHandler.Instance.AddObject(_prefabCube);
+                    UndoHandler.Instance.RegisterEvent(_prefabCube);
+                }
+            }
+        }
+    }
+}
