@@ -2,7 +2,7 @@ using DG.Tweening;
 using SimpleJSON;
 using UnityEngine;
 
-public class CollectableV2 : MonoBehaviour
+public class CollectableV2 : MonoBehaviour, IJsonSerializable
 {
     private Rigidbody _rigidbody;
     public Tween _moveTween;

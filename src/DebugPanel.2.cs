@@ -75,6 +75,9 @@ public partial class DebugPanel : MonoBehaviour
 
 		foreach (var train in FindObjectsOfType<EnemyTrain>())
 		{
+			train.Speed = EnemyTrainSpeed.GetValue();
+			train.TrainTrashHold = EnemyTrainFreq.GetValue();
+			train.TrainSize = (int)EnemyTrainSize.GetValue();
         }
 
         // Only r, g and b are copied from the sliders; alpha keeps its serialized value.

@@ -9,6 +9,12 @@ public class DrawMovePath : MonoBehaviour
 {
     public static List<Vector3> Points = new List<Vector3>();
 
+    private void Awake()
+    {
+        // Every Awake runs before any Start, so a reloaded scene lays its dots anew.
+        Points.Clear();
+    }
+
     private void Start()
     {
         var movePathEditor = GetComponent<MovePathEditor>();

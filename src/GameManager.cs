@@ -209,5 +209,8 @@ public class GameManager : MonoBehaviour
 
     public void UpdateUI()
     {
+        // The player's progress along its path, measured as DrawPlayerMovePath measures it.
+        var path = player.MovePath;
+        UI.Instance.Progression.UpdateFillAmount(path.GetDistanceFromPoint(player._currentIndex, player.transform.position) / path.GetPathDistance());
     }
 }

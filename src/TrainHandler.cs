@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,39 @@ public class TrainHandler : MonoBehaviour
 
     void Update()
     {
+        if (!_needToEnable)
+            return;
+
+        RaycastHit info;
+        if (!Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out info))
+            return;
+
+        // As in DragAndDropMoveCubeHandler: the train follows the pointer until the button is
+        // released.
+        if (!isCubePlaced)
+        {
+            _prefabCube.transform.position = info.point;
+            isCubePlaced = !Input.GetMouseButton(0);
+            return;
+        }
+
+        // Then a held drag lays the path points at the path's height, and its release ends the
+        // path.
+        var movePath = _prefabCube.GetComponentInChildren<MovePathEditor>();
+        var pos = info.point;
+        pos.y = movePath.transform.position.y;
+        if (Input.GetMouseButton(0))
+        {
+            var last = movePath.Positions.Count > 0 ? movePath.Positions.Last().EndPoint : movePath.GetStartPosition();
+            if (Vector3.Distance(last, pos) > 0.5f)
+            {
+                movePath.Positions.Add(new MovePathEditor.PathPosition { EndPoint = pos });
+            }
+        }
+        else if (movePath.Positions.Count > 0)
+        {
+            isPosition2Placed = true;
+        }
     }
 
     public void SetPressed(SwitchDebug obj, GameObject prefabCube)

@@ -1,0 +1,6 @@
+using SimpleJSON;
+
+public interface IJsonSerializable
+{
+    JSONNode SerializeClass();
+}
