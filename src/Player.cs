@@ -62,16 +62,15 @@ public class Player : MonoBehaviour
 
         // The test run follows the drawn path, moved to the test copy 200 units to the left.
         int count = IsTesting ? DrawHolePathHandler.path.Count : MovePath.Positions.Count;
-        if (_currentIndex < count)
+        while (_currentIndex < count)
         {
             var point = IsTesting ? DrawHolePathHandler.path[_currentIndex] + Vector3.left * 200f : MovePath.Positions[_currentIndex].EndPoint;
             moveDirection = point - transform.position;
-            if (moveDirection.magnitude <= step)
-            {
-                transform.position = point;
-                _currentIndex++;
-                return;
-            }
+            if (moveDirection.magnitude > step)
+                break;
+            step -= moveDirection.magnitude;
+            transform.position = point;
+            _currentIndex++;
         }
         transform.position += moveDirection.normalized * step;
     }

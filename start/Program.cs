@@ -16,6 +16,8 @@ public static class Program
     {
         Engine.RegisterScene(Scene.Name, Scene.Build);
         Engine.LoadScene(Scene.Name);
+        // The first frame runs before any input can come, as on a device.
+        Engine.Frame();
         Console.WriteLine("Scene " + Scene.Name + " loaded. Commands: frames N, mouse X Y, down, up, press NAME, " +
                           "release NAME, click NAME, slider NAME V, type NAME TEXT, menu NAME ITEM, show [NAME]");
         string line;

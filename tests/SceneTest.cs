@@ -26,6 +26,7 @@ public abstract class SceneTest : IDisposable
         DrawHolePathHandler.path.Clear();
         Engine.RegisterScene(Scene.Name, Scene.Build);
         Engine.LoadScene(Scene.Name);
+        Engine.Frame();
     }
 
     protected string Log => _log.ToString();
