@@ -23,7 +23,8 @@ namespace DG.Tweening
         public TweenCallback onComplete;
         internal object target;
         internal Action<float> apply;
-        internal float duration, elapsed;
+        internal float duration;
+        internal double elapsed;
         internal Ease ease;
     }
 
@@ -54,7 +55,7 @@ namespace DG.Tweening
                 if (!_tweens.Contains(tween))
                     continue;
                 tween.elapsed += deltaTime;
-                var f = tween.duration > 0 ? Math.Min(tween.elapsed / tween.duration, 1) : 1;
+                var f = tween.duration > 0 ? (float)Math.Min(tween.elapsed / tween.duration, 1) : 1;
                 Engine.Guard(() => tween.apply(tween.ease == Ease.Linear ? f : 1 - (1 - f) * (1 - f)));
                 if (f < 1)
                     continue;
