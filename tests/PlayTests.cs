@@ -133,7 +133,7 @@ public class PlayTests : SceneTest
         var manager = GameManager.Instance;
         Run("click Input", "frames 480");
         Assert.NotSame(manager, GameManager.Instance);
-        Assert.DoesNotContain("Failed", Log);
+        Assert.False(manager.failed.activeSelf);
 
         // While testing the fail shows its screen, stops the hole and vibrates.
         Run("click TestButton");
@@ -158,7 +158,10 @@ public class PlayTests : SceneTest
         Assert.Equal(1, UI.Instance.Progression.ProgressionImage.fillAmount);
         Assert.NotNull(Shown("Confetti"));
         Assert.NotNull(Shown("Stars"));
-        Run("release Input", "frames 120");
+        var end = Player.transform.position;
+        Run("release Input", "frames 5");
+        Assert.Equal(end, Player.transform.position);
+        Run("frames 115");
         Assert.NotSame(manager, GameManager.Instance);
         Run("frames 1");
         Assert.Equal(("2", "3"), (UI.Instance.Progression.CurrentLevel.text, UI.Instance.Progression.NextLevel.text));
