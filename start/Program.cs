@@ -14,15 +14,20 @@ public static class Program
 {
     public static void Main()
     {
-        Engine.RegisterScene(Scene.Name, Scene.Build);
-        Engine.LoadScene(Scene.Name);
-        // The first frame runs before any input can come, as on a device.
-        Engine.Frame();
+        StartGame();
         Console.WriteLine("Scene " + Scene.Name + " loaded. Commands: frames N, mouse X Y, down, up, press NAME, " +
                           "release NAME, click NAME, slider NAME V, type NAME TEXT, menu NAME ITEM, show [NAME]");
         string line;
         while ((line = Console.ReadLine()) != null)
             Commands.Run(line);
+    }
+
+    public static void StartGame()
+    {
+        Engine.RegisterScene(Scene.Name, Scene.Build);
+        Engine.LoadScene(Scene.Name);
+        // The first frame runs before any input can come, as on a device.
+        Engine.Frame();
     }
 }
 

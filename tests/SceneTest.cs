@@ -24,9 +24,7 @@ public abstract class SceneTest : IDisposable
         PlayerPrefs.SetInt("Level", 1);
         TestGame.isTesting = false;
         DrawHolePathHandler.path.Clear();
-        Engine.RegisterScene(Scene.Name, Scene.Build);
-        Engine.LoadScene(Scene.Name);
-        Engine.Frame();
+        Program.StartGame();
     }
 
     protected string Log => _log.ToString();
