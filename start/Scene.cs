@@ -100,7 +100,8 @@ public static class Scene
         mover.AddComponent<Rigidbody>();
         mover.AddComponent<MovingItem>().MovePath.Add(new Vector3(3, 0.3f, 12));
 
-        var train = BuildTrain(null, new Vector3(8, 0.46f, 8), true, new Vector3(-4, 0.46f, 8));
+        // Like the editor's TrainSpot prefab, the train stands under an object of its own.
+        var train = BuildTrain(Make("LevelTrain").transform, new Vector3(8, 0.46f, 8), true, new Vector3(-4, 0.46f, 8));
         train.gameObject.AddComponent<DrawMovePath>();
         train.gameObject.AddComponent<TrainStartFix>();
 

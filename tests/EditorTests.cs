@@ -99,9 +99,10 @@ public class EditorTests : SceneTest
             Assert.InRange(Vector3.Distance(blocks[i - 1].transform.position, blocks[i].transform.position), 0.8f, 0.9f);
         Assert.All(blocks, b => Assert.True(b.GetComponentInChildren<BoxCollider>().enabled && SaveHandler.objects.Contains(b)));
 
-        Run("click DrawButton", "click DeleteToggle", MouseAt(-6, 2), "down", "up", "click DeleteToggle");
+        Run("click DrawButton", "click DeleteToggle", MouseAt(-6, 2), "down", "up", MouseAt(8, 8), "down", "up", "click DeleteToggle");
         Assert.True(blocks[0] == null);
         Assert.Equal(4, SaveHandler.objects.Count);
+        Assert.NotNull(Shown("Train"));
 
         Run("click DrawDeleteToggle", MouseAt(-5.5f, 2), "down", MouseAt(-1.5f, 2), "up");
         Assert.All(blocks, b => Assert.True(b == null));
