@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// While a button is held, this rotates the camera by one degree per frame around its parent. A
-/// Reset instance restores the starting rotation instead.
+/// Reset instance restores the starting rotation and position instead.
 /// </summary>
 public class CameraRotation : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
@@ -32,9 +32,10 @@ public class CameraRotation : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 	void Start ()
 	{
 	    GetComponent<Button>().onClick.AddListener(UpdateSlider);
-	    // The starting rotation is taken once at Start and is what Reset returns to.
+	    // The starting rotation and offset from the pivot are taken once at Start and are what Reset
+	    // returns to.
 	    rotation = Camera.main.transform.rotation.eulerAngles;
-        _baseOffset = Camera.main.transform.position;
+        _baseOffset = Camera.main.transform.localPosition;
 	}
 
     private void Update()
@@ -52,6 +53,7 @@ public class CameraRotation : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         if (Reset)
         {
             Camera.main.transform.rotation = Quaternion.Euler(rotation);
+            Camera.main.transform.localPosition = _baseOffset;
             return;
         }
         if (sides == Side.Bottom)

@@ -24,7 +24,7 @@ public class DebugField : MonoBehaviour
 		string title = TitleText.text;
 		float value;
 		// Partial or unparsable input is ignored, so the last valid value stays in effect.
-		if (!float.TryParse(ValueText.text, out value))
+		if (!float.TryParse(ValueText.text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
 		{
 			return;
 		}

@@ -59,11 +59,12 @@ public class DragAndDropHandler : MonoBehaviour
     void OnGUI()
     {
         Event e = Event.current;
-        // A mouse press ends placement: SwitchDebug is flipped back and the colliders are
-        // re-enabled before the copy is saved and registered for undo.
+        // A mouse press off the UI (so not the button press that started placement) ends placement:
+        // SwitchDebug is flipped back and the colliders are re-enabled before the copy is saved and
+        // registered for undo.
         if (e.type == EventType.MouseDown)
         {
-            if (_needToEnable)
+            if (_needToEnable && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
             {
                 _ref.SwitchBool();
                 _needToEnable = false;

@@ -75,9 +75,10 @@ public class DragAndDropMoveCubeHandler : MonoBehaviour
 					}
 				} 
 			}
-			else
+			else if (_prefabCube.GetComponentInChildren<MovingItem>().MovePath.Count > 1)
 			{
-				// Releasing the button ends the path, and the next mouse press commits.
+				// Releasing the button after a path was dragged ends the path, and the next mouse
+				// press commits.
 				isPosition2Placed = true;
 			}
 

@@ -85,6 +85,9 @@ public class DrawPlayerMovePath : MonoBehaviour
 
     private void Update()
     {
+        if (_allSprites == null || _allSprites.Count == 0)
+            return;
+
         var movePathEditor = _player.MovePath;
         if(movePathEditor == null)
             return;

@@ -115,6 +115,10 @@ public class EnemyTrain : MonoBehaviour
             // The head car moves immediately and gets no callback.
             if (i == 0)
             {
+               if (sphere.GetComponent<MeshCollider>() != null)
+               {
+                  sphere.GetComponent<MeshCollider>().enabled = true;
+               }
                sphere.StartMoving();
                foreach (var r in render)
                {

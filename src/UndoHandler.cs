@@ -102,10 +102,17 @@ public class UndoHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike the solo version, copies build up until a DeliteMultiple undo clears them.
+    /// Unlike the solo version, copies build up over consecutive drag-deletes until a
+    /// DeliteMultiple undo clears them; another event in between supersedes them.
     /// </summary>
     public void AddMultipleDeliteEvent(GameObject delited)
     {
+        if (CurrentUndo != UndoType.DeliteMultiple)
+        {
+            LastDelitedGameObjects.ForEach(obj => Destroy(obj.go));
+            LastDelitedGameObjects.Clear();
+        }
+
         var save = new DelitedObject()
         {
             go = Instantiate(delited)

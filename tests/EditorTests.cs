@@ -19,7 +19,11 @@ public class EditorTests : SceneTest
         Assert.Equal(4, Object.FindObjectOfType<MovingItem>().Speed);
         var train = Object.FindObjectOfType<EnemyTrain>();
         Assert.Equal(2, train.TrainSize);
+        // The preset's invariant text is read the same under a comma-decimal locale.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         Run("click PresetFast");
+        System.Globalization.CultureInfo.CurrentCulture = culture;
         Assert.Equal((4f, 10f, 1.2f, 0.2f), (Player.DefaultSpeed, Player.BoostSpeed, Player.DefaultSize, Player.TransitionInTime));
         Assert.Equal((3f, 3f), (train.Speed, train.TrainTrashHold));
         Assert.Equal("4", Shown("DefaultSpeed").GetComponent<UnityEngine.UI.InputField>().text);
@@ -52,6 +56,7 @@ public class EditorTests : SceneTest
     {
         Run("click PlaceButton", "press CubeButton");
         Assert.Null(Shown("PlacePanel"));
+        Assert.Empty(SaveHandler.objects);
         Run(MouseAt(-4, 4), "release CubeButton", "down", "up");
         var placed = Shown("PlacedBlock");
         Near(new Vector3(-4, 0.15f, 4), placed.transform.position);
@@ -63,11 +68,14 @@ public class EditorTests : SceneTest
     [Fact]
     public void AMovingCubeIsPlacedWithItsPath()
     {
-        Run("click PlaceButton", "press MovingCubeButton", MouseAt(-4, 4), "release MovingCubeButton", MouseAt(-4, 7), "down", "up");
+        Run("click PlaceButton", "press MovingCubeButton", MouseAt(-4, 4), "release MovingCubeButton", MouseAt(-4, 7), "down", MouseAt(-4, 9), "up");
         var item = Shown("MovingBlock").GetComponentInChildren<MovingItem>();
-        Assert.Equal(2, item.MovePath.Count);
+        Assert.Empty(SaveHandler.objects);
+        Run("down", "up");
+        Assert.True(item.MovePath.Count > 3);
         Near(new Vector3(-1, 0.3f, 4), item.MovePath[0]);
         Near(new Vector3(-4, 0.3f, 7), item.MovePath[1]);
+        Near(new Vector3(-4, 0.3f, 9), item.MovePath.Last(), 0.5f);
         Assert.True(item.isStopped);
         Assert.Contains(item.transform.parent.gameObject, SaveHandler.objects);
         Assert.NotNull(Shown("PlacePanel"));
@@ -140,6 +148,12 @@ public class EditorTests : SceneTest
 
         Run("click DrawDeleteToggle", MouseAt(-6.5f, 2), "down", MouseAt(-1.5f, 2), "up", "click DrawDeleteToggle", "click UndoButton");
         Assert.Equal(5, SaveHandler.objects.Count);
+
+        // A drag-delete superseded by another undone event is not brought back with the next one.
+        Run("click DrawDeleteToggle", MouseAt(-6.5f, 2), "down", MouseAt(-5, 2), "up", "click DrawDeleteToggle");
+        Run("click DrawPathButton", MouseAt(3, 2), "down", MouseAt(3, 6), "up", "click UndoButton");
+        Run("click DrawDeleteToggle", MouseAt(-2, 2), "down", "up", "click DrawDeleteToggle", "click UndoButton");
+        Assert.Equal(2, SaveHandler.objects.Count);
 
         Run("click DrawPathButton", MouseAt(-3, 2), "down", MouseAt(-3, 6), "up");
         var first = DrawHolePathHandler.path.ToList();

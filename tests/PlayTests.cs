@@ -30,6 +30,12 @@ public class PlayTests : SceneTest
         Assert.Equal((hand.ColorTextDisabled, hand.ColorTextEnabled), (hand.TapAndHold.color, hand.Release.color));
         Run("frames 125");
         Assert.Equal(hand.ColorTextEnabled, hand.TapAndHold.color);
+
+        // A level whose path has no points shows no arrows, and nothing throws.
+        Player.MovePath.Positions.Clear();
+        Player.InitLevel(1);
+        Run("frames 1");
+        Assert.DoesNotContain("Exception", Log);
     }
 
     [Fact]
@@ -194,6 +200,7 @@ public class PlayTests : SceneTest
         var cars = Object.FindObjectsOfType<MoveByPath>();
         Assert.Equal(3, cars.Length);
         Assert.Equal(new[] { true, false, false }, cars.Select(c => c.GetComponent<MeshRenderer>().enabled));
+        Assert.Equal(new[] { true, false, false }, cars.Select(c => c.GetComponent<MeshCollider>().enabled));
         Run("frames 60");
         Assert.Equal(8 - 2, cars[0].transform.position.x, 1);
         Assert.True(cars[1].GetComponent<MeshRenderer>().enabled);
