@@ -5,10 +5,10 @@ public class BackToEditor : MonoBehaviour
 {  
     void Start()
     {
-        GetComponent<Button>().onClick.AddListener(OnClock);
+        GetComponent<Button>().onClick.AddListener(OnClick);
     }
 
-    private void OnClock()
+    private void OnClick()
     {
         // Runs only while testing and clears the flag first, so the camera rig is shifted by +200
         // on x once per test session.

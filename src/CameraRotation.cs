@@ -31,7 +31,7 @@ public class CameraRotation : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 	// Use this for initialization
 	void Start ()
 	{
-	    GetComponent<Button>().onClick.AddListener(UpdateSlider);
+	    GetComponent<Button>().onClick.AddListener(RotateCamera);
 	    // The starting rotation and offset from the pivot are taken once at Start and are what Reset
 	    // returns to.
 	    rotation = Camera.main.transform.rotation.eulerAngles;
@@ -44,11 +44,11 @@ public class CameraRotation : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         // press always adds one more step.
         if (IsPressed)
         {
-            UpdateSlider();
+            RotateCamera();
         }
     }
 
-    private void UpdateSlider()
+    private void RotateCamera()
     {
         if (Reset)
         {

@@ -44,10 +44,10 @@ public class DragAndDropMoveCubeHandler : MonoBehaviour
 						// PointB is flattened to the item's height and becomes the first path
 						// point.
 						var last = obj.PointB;
-						var pads = last.position;
-						pads.y = obj.transform.position.y;
-						last.position = pads;
-						obj.MovePath.Add(pads);
+						var position = last.position;
+						position.y = obj.transform.position.y;
+						last.position = position;
+						obj.MovePath.Add(position);
 						return;
 					}
 				}

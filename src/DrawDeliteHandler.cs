@@ -30,24 +30,24 @@ public class DrawDeliteHandler : MonoBehaviour
             RaycastHit info;
             if (Physics.Raycast(ray, out info))
             {
-                GameObject self = null;
+                GameObject hitObject = null;
                 foreach (var o in SaveHandler.objects)
                 {
                     // Distance is measured to the object's pivot, not its bounds, so a large
                     // object is only hit near its origin.
                     if (Vector3.Distance(o.transform.position, info.point) < 1)
                     {
-                        self = o;
+                        hitObject = o;
                         break;
                     }
                 }
-                if (self != null)
+                if (hitObject != null)
                 {
                     // okay, there is something
-                    if (SaveHandler.Instance.RemoveObject(self))
+                    if (SaveHandler.Instance.RemoveObject(hitObject))
                     {
-                        UndoHandler.Instance.AddMultipleDeliteEvent(self);
-                        Destroy(self);
+                        UndoHandler.Instance.AddMultipleDeliteEvent(hitObject);
+                        Destroy(hitObject);
                     }
                 }
             }

@@ -15,10 +15,10 @@ public class TestGame : MonoBehaviour
 
     void Start()
     {
-        GetComponent<Button>().onClick.AddListener(OnClock);
+        GetComponent<Button>().onClick.AddListener(OnClick);
     }
 
-    void OnClock()
+    void OnClick()
     {
         // Destroy is deferred to the end of the frame, so childCount and the indexes stay stable
         // during this loop.
@@ -28,12 +28,12 @@ public class TestGame : MonoBehaviour
         }
 
         // Turns off every active editor toggle and notifies its listeners.
-        foreach (var toogle in Toggles)
+        foreach (var toggle in Toggles)
         {
-            if (toogle.isOn)
+            if (toggle.isOn)
             {
-                toogle.isOn = false;
-                toogle.onValueChanged.Invoke(false);
+                toggle.isOn = false;
+                toggle.onValueChanged.Invoke(false);
             }
         }
 

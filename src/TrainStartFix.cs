@@ -38,8 +38,8 @@ public class TrainStartFix : MonoBehaviour
             to.transform.position = movePath.Positions.Last().EndPoint + Vector3.down * 0.46f;
             // With only one segment there is no earlier end point, so the path origin stands in as
             // its start.
-            var emp = (movePath.Positions.Count - 2) >= 0 ? movePath.Positions[movePath.Positions.Count - 2].EndPoint : movePath.transform.position;
-            to.transform.LookAt(movePath.Positions[movePath.Positions.Count - 1].GetNextPointWithLinear(emp, 0.8f) + Vector3.down * 0.46f);
+            var lastSegmentStart = (movePath.Positions.Count - 2) >= 0 ? movePath.Positions[movePath.Positions.Count - 2].EndPoint : movePath.transform.position;
+            to.transform.LookAt(movePath.Positions[movePath.Positions.Count - 1].GetNextPointWithLinear(lastSegmentStart, 0.8f) + Vector3.down * 0.46f);
         }
 
     }
