@@ -42,8 +42,7 @@ public class DrawMovePath : MonoBehaviour
                 Points.Add(SetPosYToZero(nextPointWithLinear));
                 var s = Instantiate(GameManager.Instance.Sprites.RoundSprite);
                 s.transform.position = SetPosYToZero(nextPointWithLinear);
-                var color = LevelGenerator.CurrentSheme.EnemyPathColor;
-                s.color = color;
+                s.color = LevelGenerator.CurrentSheme.EnemyPathColor;
                 lastSprite = s;
             }
             else if (Vector3.Distance(lastSprite.transform.position, SetPosYToZero(nextPointWithLinear)) > 0.8f)
@@ -53,8 +52,7 @@ public class DrawMovePath : MonoBehaviour
                     Points.Add(SetPosYToZero(nextPointWithLinear));
                     var s = Instantiate(GameManager.Instance.Sprites.RoundSprite);
                     s.transform.position = SetPosYToZero(nextPointWithLinear);
-                    var color = LevelGenerator.CurrentSheme.EnemyPathColor;
-                    s.color = color;
+                    s.color = LevelGenerator.CurrentSheme.EnemyPathColor;
                     lastSprite = s;
                 }
             }
@@ -78,8 +76,7 @@ public class DrawMovePath : MonoBehaviour
                     Points.Add(SetPosYToZero(nextPointWithLinear));
                     var s = Instantiate(GameManager.Instance.Sprites.RoundSprite);
                     s.transform.position = SetPosYToZero(nextPointWithLinear);
-                    var color = LevelGenerator.CurrentSheme.EnemyPathColor;
-                    s.color = color;
+                    s.color = LevelGenerator.CurrentSheme.EnemyPathColor;
                     lastSprite = s;
                 }
                 else if (Vector3.Distance(lastSprite.transform.position, SetPosYToZero(nextPointWithLinear)) > 0.8f)
@@ -89,8 +86,7 @@ public class DrawMovePath : MonoBehaviour
                         Points.Add(SetPosYToZero(nextPointWithLinear));
                         var s = Instantiate(GameManager.Instance.Sprites.RoundSprite);
                         s.transform.position = SetPosYToZero(nextPointWithLinear);
-                        var color = LevelGenerator.CurrentSheme.EnemyPathColor;
-                        s.color = color;
+                        s.color = LevelGenerator.CurrentSheme.EnemyPathColor;
                         lastSprite = s;
                     }
                 }

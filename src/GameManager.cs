@@ -179,8 +179,7 @@ public class GameManager : MonoBehaviour
             var s = saver as IJsonSerializable;
             if (s != null)
             {
-                var _data = s.SerializeClass();
-                json.Add(_data);
+                json.Add(s.SerializeClass());
             }
         }
         var finalJson = json.ToString();
